@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class SpriteChanger : MonoBehaviour
+{
+
+
+    public Sprite sprite;
+
+    SpriteRenderer sp;
+    public void ChangeSprite()
+    {
+        sp= GetComponent<SpriteRenderer>();  
+        sp.sprite = sprite;
+    }
+
+
+}
