@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using TMPro;
 
 /// <summary>
-/// Plain data holder; right and middle are separate flags, so both can be set at the same time.
+/// Plain data holder for a drop point's side; where middle is set, the drop pop-up ignores right.
 /// </summary>
 public class IndexControl : MonoBehaviour {
     public bool right, middle;

@@ -43,7 +43,7 @@ public class LocationGenerator : MonoBehaviour
         // Each city uses its own name list but the shared Location_Index list. ToArray makes
         // copies, so shuffling never reorders the inspector lists. A city with no branch here gets
         // no names assigned.
-        if (GameCanvasControl.Instance.City == GameCanvasControl.CityName.NewYork){
+        if (GameCanvasControl.Instance.City == GameCanvasControl.CityName.NewYorkCity){
         string[] Locations = NewYorkLocations.ToArray();
         int[] locationIndex= Location_Index.ToArray();
         assignlocationandName(Locations,locationIndex);

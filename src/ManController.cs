@@ -203,7 +203,7 @@ public class ManController : MonoBehaviour
 					InspireText.transform.position = this.transform.position + new Vector3(0,0,0);
 					
 				}
-				if(ManDropPoint.GetComponent<IndexControl>().right)
+				else if(ManDropPoint.GetComponent<IndexControl>().right)
 					{
 					InspireText.transform.position = this.transform.position + new Vector3(-0.25f,0,0);		
 					}
