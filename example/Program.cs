@@ -135,6 +135,7 @@ public static class Program
             + (car.TouchDetected ? " held" : "") + (car.LevelComplete ? " LevelComplete" : "") + (car.GameOver ? " GameOver" : "")
             + ", picked " + car.menPicked + ", dropped " + car.MenDropped + " of " + car.MenToPickUpList.Count + "\n"
             + string.Join("\n", men) + "\n"
+            + "  landmark " + GameManager.Instance.LDC.LocationName.locationText.text + " at " + GameManager.Instance.LDC.transform.position + "\n"
             + "  switches: adShow " + Const.adShow + ", permanent_banner " + Const.permanent_banner + ", forceToExit " + Const.forceToExit + ", autoVedio " + Const.autoVedio + "\n"
             + "  prefs: " + string.Join(", ", PlayerPrefs.All.Select(p => p.Key + "=" + p.Value));
     }

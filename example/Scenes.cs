@@ -121,8 +121,7 @@ public static class Scenes
         Button("garage", home.GarageButton, () => Canvas.OnGarageButtonpressed());
         Button("leaderboard", home.LeaderboardButton, () => LeaderBoardManager.Instance.showLeaderBoard());
         Button("video-cash", rewarded.gameObject, rewarded.OnButtonPressed);
-        Panels.Add(home.GarageButton);
-        Panels.Add(home.GarageNotice);
+        Panels.AddRange(new[] { home.GarageButton, home.GarageNotice, home.LeaderboardButton, rewarded.gameObject });
     }
 
     static GarageControl BuildGarage(GameCanvasControl gcc)

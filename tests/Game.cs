@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,6 +12,7 @@ static class Game
     public static void Start(Action beforeStart = null, int seed = 1)
     {
         Engine.Reset();
+        Fares.Clear();
         UnityEngine.Random.InitState(seed);
         if (Environment.GetEnvironmentVariable("WWW_BASE_URL") == null)
             Environment.SetEnvironmentVariable("WWW_BASE_URL", "http://127.0.0.1:9");
@@ -23,9 +25,17 @@ static class Game
     public static TargetWalker Car => Scenes.Canvas.Car;
     public static bool Logged(string line) => Debug.Lines.Contains(line);
 
+    /// <summary>Each rise of the saved cash while the tests drove the game.</summary>
+    public static readonly List<int> Fares = new List<int>();
+
     static void RunUntil(Func<bool> done, float seconds)
     {
-        for (int i = 0; i < seconds / Engine.FrameTime && !done(); i++) Engine.Step();
+        for (int i = 0; i < seconds / Engine.FrameTime && !done(); i++)
+        {
+            int cash = PlayerPrefs.GetInt("Cash");
+            Engine.Step();
+            if (PlayerPrefs.GetInt("Cash") > cash) Fares.Add(PlayerPrefs.GetInt("Cash") - cash);
+        }
     }
 
     /// <summary>Holds the screen until the taxi stops at a line, crashes or ends the level.</summary>
@@ -42,6 +52,4 @@ static class Game
         for (int i = 0; i < 12 && !Car.LevelComplete && !Car.GameOver; i++) DriveToNextStop();
         RunUntil(() => Car.LevelComplete || Car.GameOver, 5);
     }
-
-    public static int FareCount => Debug.Lines.Count(l => l == "[sound] MoneySound");
 }
