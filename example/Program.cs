@@ -131,7 +131,7 @@ public static class Program
         var men = car.MenToPickUpList.Select((m, i) => "  passenger " + i + ": " + (car.MenDropped > i ? "dropped" : m.PickedByCar ? "aboard" : "waiting") + " at " + m.transform.position);
         return "level " + PlayerPrefs.GetInt("CurrentLevel") + ", city " + gcc.cityInfoIndex + " " + gcc.cityName[gcc.cityInfoIndex]
             + ", cash " + PlayerPrefs.GetInt("Cash") + " (this run " + gcc.CashCollectedInThisRun + ")\n"
-            + "  car at " + car.transform.position + " speed " + car.m_speed.ToString("0.00") + (car.m_running ? " running" : " stopped")
+            + "  car " + car.GetComponent<SpriteRenderer>().sprite.name + " at " + car.transform.position + " speed " + car.m_speed.ToString("0.00") + (car.m_running ? " running" : " stopped")
             + (car.TouchDetected ? " held" : "") + (car.LevelComplete ? " LevelComplete" : "") + (car.GameOver ? " GameOver" : "")
             + ", picked " + car.menPicked + ", dropped " + car.MenDropped + " of " + car.MenToPickUpList.Count + "\n"
             + string.Join("\n", men) + "\n"
