@@ -47,6 +47,10 @@ public class GarageTests
     public void TappingAnUnlockedCarOfEachGroupSelectsIt()
     {
         OpenGarage(() => { PlayerPrefs.SetInt("NormalCar2", 1); PlayerPrefs.SetInt("VideoCar1", 1); PlayerPrefs.SetInt("VIP", 1); });
+        Game.Do("press car 5");
+        Assert.True(Game.Logged("OpenURL https://www.instagram.com/examplestudio/"));
+        Game.Do("wait 0.6");
+        Assert.True(Panel(0).CarButtons[5].isUnlocked && Panel(0).CarButtons[5].isSelected);
         Game.Do("press car 2");
         Assert.Equal("NormalCar2", CarSprite);
         Assert.Equal("NormalCar2", SelectedCarPanelControl.Instance.FirstCar.sprite.name);

@@ -131,7 +131,7 @@ namespace UnityEngine
             callback(true);
         }
         public static void ShowLeaderboardUI() =>
-            Debug.Log("[leaderboard] " + string.Join(", ", Scores.OrderByDescending(s => s.score).Select(s => localUser.userName + " " + s.score)));
+            Debug.Log("[leaderboard] board: " + (Scores.Count == 0 ? "no scores" : string.Join(", ", Scores.OrderByDescending(s => s.score).Select(s => localUser.userName + " " + s.score))));
     }
 }
 
