@@ -119,6 +119,7 @@ public static class Program
                 : go.GetComponent<TextMesh>() is TextMesh mesh && mesh.color.a > 0.01f ? mesh.text : null;
             if (!string.IsNullOrEmpty(text)) lines.Add("  text " + go.name + ": " + text);
         }
+        lines.AddRange(Scenes.Fills.Where(f => Shown(f.gameObject) && f.color.a > 0.01f).Select(f => "  fill " + f.name + ": " + f.fillAmount.ToString("0.00")));
         lines.Add("  open: " + string.Join(", ", Scenes.Panels.Where(p => Shown(p)).Select(p => p.name)));
         return "scene " + Engine.ActiveScene + "\n" + string.Join("\n", lines);
     }

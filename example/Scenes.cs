@@ -14,6 +14,8 @@ public static class Scenes
     public static readonly Dictionary<string, (GameObject button, Action click)> Buttons = new Dictionary<string, (GameObject, Action)>();
     /// <summary>The panels that `screen` reports when open.</summary>
     public static readonly List<GameObject> Panels = new List<GameObject>();
+    /// <summary>The filled images (progress bar, countdown) that `screen` reports when shown.</summary>
+    public static readonly List<Image> Fills = new List<Image>();
     public static GameCanvasControl Canvas;
     public static GarageControl Garage;
     public static DragControl Drag;
@@ -46,6 +48,7 @@ public static class Scenes
     {
         Buttons.Clear();
         Panels.Clear();
+        Fills.Clear();
         Obj("DeviceSupport").AddComponent<DeviceSupport>();
         var settings = BuildSettings();
         BuildHomePanel();
@@ -254,6 +257,7 @@ public static class Scenes
         gcc.PBC = bar.gameObject.AddComponent<ProgresBarControl>();
         gcc.PBC.Fill = Add<Image>("Progress Fill", bar.transform);
         gcc.PBC.Fill.fillAmount = 0;
+        Fills.Add(gcc.PBC.Fill);
 
         gcc.PickUpManSprite = new Sprite[5];
         gcc.pickUpStrings = new[] { "师傅，等等我!", "出租车! 这边!", "我要赶飞机，快点!", "能载我一程吗?", "嘿，出租车!" };
@@ -283,6 +287,7 @@ public static class Scenes
         var t = panel.transform;
         gopc.SecondChancePanel = Obj("Second Chance Panel", t);
         gopc.FillCircle = Add<Image>("Countdown", gopc.SecondChancePanel.transform);
+        Fills.Add(gopc.FillCircle);
         gopc.NoThanksButton = Obj("No Thanks Button", t);
         Label("No Thanks", gopc.NoThanksButton.transform, "不用了，谢谢", 0);
         gopc.LevelCompleteButton = Obj("Level Complete Button", t);
