@@ -42,7 +42,7 @@ public class GenerateRoad : MonoBehaviour
 
             PathPoints piece = PlacePiece(RoadPiece, false);
             piece.DestroyTheFollowPath();
-            Vector3 linePosition = piece.transform.position + piece.FixedPoints[0];
+            Vector3 linePosition = piece.transform.position + piece.FixedPoints[i % 2];
             int manIndex = i / 2;
             if (i % 2 == 0)
             {
