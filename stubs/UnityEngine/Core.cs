@@ -172,13 +172,7 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get
-            {
-                if (parentValue is null) return localPosition;
-                var p = parentValue;
-                var q = Rotate2D(Vector3.Scale(localPosition, p.lossyScale), p.WorldAngle) + p.position;
-                return new Vector3(q.x, q.y, p.position.z + localPosition.z);
-            }
+            get => parentValue is null ? localPosition : parentValue.TransformPoint(localPosition);
             set
             {
                 if (parentValue is null) { localPosition = value; return; }
