@@ -27,13 +27,6 @@ public class DeviceSupport : Singleton<DeviceSupport>
 
     public void ReshuffleInspireText()
     {
-        string[] texts = GCC.InspirationTexts;
-        for (int t = 0; t < texts.Length; t++)
-        {
-            string tmp = texts[t];
-            int r = Random.Range(t, texts.Length);
-            texts[t] = texts[r];
-            texts[r] = tmp;
-        }
+        GCC.ReshuffleInspireText(GCC.InspirationTexts);
     }
 }

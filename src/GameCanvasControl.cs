@@ -290,7 +290,7 @@ public class GameCanvasControl : MonoBehaviour
             sprites[r] = tmp;
         }
     }
-    void ReshuffleInspireText(string [] texts)
+    public void ReshuffleInspireText(string [] texts)
     {
         for (int t = 0; t < texts.Length; t++)
         {
