@@ -179,7 +179,6 @@ public static class Scenes
 
     static SubGarageControl SubGarage(string kind, int cars, GarageControl garage, SelectedCarPanelControl scpc, GameObject vipPanel)
     {
-        int index = garage.SubGarages == null ? 0 : garage.SubGarages.Length;
         var sub = Add<SubGarageControl>(kind + " Cars", garage.Strip, 1080 * (kind == "Normal" ? 0 : kind == "Video" ? 1 : 2));
         sub.IndexMin = 0;
         sub.IndexMax = cars;
