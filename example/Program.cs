@@ -2,6 +2,7 @@
 // from stdin or from the file named on the command line. Options: --size WxH (screen), --seed N.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using TMPro;
@@ -50,20 +51,25 @@ public static class Program
     {
         var words = line.Trim().Split(' ', 2);
         string arg = words.Length > 1 ? words[1].Trim() : "";
+        bool timed = words[0] == "wait" || words[0] == "hold" || words[0] == "background";
+        float seconds = 0;
+        if (timed && !float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+            return words[0] + " takes a number of seconds, not '" + arg + "'";
         switch (words[0])
         {
             case "wait":
-                Engine.Run(float.Parse(arg));
+                Engine.Run(seconds);
                 return "";
             case "hold":
                 Scenes.Canvas.TouchDetected();
-                Engine.Run(float.Parse(arg));
+                Engine.Run(seconds);
                 Scenes.Canvas.NotTouching();
                 Engine.Step();
                 return "";
             case "press":
                 return Press(arg);
             case "swipe":
+                if (arg != "left" && arg != "right") return "unknown direction " + arg;
                 return Swipe(arg == "left");
             case "key":
                 if (arg != "escape") return "unknown key " + arg;
@@ -73,7 +79,7 @@ public static class Program
             case "background":
                 Engine.Broadcast("OnApplicationPause", true);
                 Engine.Broadcast("OnApplicationFocus", false);
-                Time.Away(float.Parse(arg));
+                Time.Away(seconds);
                 Engine.Broadcast("OnApplicationFocus", true);
                 Engine.Broadcast("OnApplicationPause", false);
                 Engine.Step();
@@ -119,7 +125,7 @@ public static class Program
                 : go.GetComponent<TextMesh>() is TextMesh mesh && mesh.color.a > 0.01f ? mesh.text : null;
             if (!string.IsNullOrEmpty(text)) lines.Add("  text " + go.name + ": " + text);
         }
-        lines.AddRange(Scenes.Fills.Where(f => Shown(f.gameObject) && f.color.a > 0.01f).Select(f => "  fill " + f.name + ": " + f.fillAmount.ToString("0.00")));
+        lines.AddRange(Scenes.Fills.Where(f => Shown(f.gameObject) && f.color.a > 0.01f).Select(f => "  fill " + f.name + ": " + f.fillAmount.ToString("0.00", CultureInfo.InvariantCulture)));
         lines.Add("  open: " + string.Join(", ", Scenes.Panels.Where(p => Shown(p)).Select(p => p.name)));
         return "scene " + Engine.ActiveScene + "\n" + string.Join("\n", lines);
     }
@@ -132,7 +138,7 @@ public static class Program
         var men = car.MenToPickUpList.Select((m, i) => "  passenger " + i + ": " + (car.MenDropped > i ? "dropped" : m.PickedByCar ? "aboard" : "waiting") + " at " + m.transform.position);
         return "level " + PlayerPrefs.GetInt("CurrentLevel") + ", city " + gcc.cityInfoIndex + " " + gcc.cityName[gcc.cityInfoIndex]
             + ", cash " + PlayerPrefs.GetInt("Cash") + " (this run " + gcc.CashCollectedInThisRun + ")\n"
-            + "  car " + car.GetComponent<SpriteRenderer>().sprite.name + " at " + car.transform.position + " speed " + car.m_speed.ToString("0.00") + (car.m_running ? " running" : " stopped")
+            + "  car " + car.GetComponent<SpriteRenderer>().sprite.name + " at " + car.transform.position + " speed " + car.m_speed.ToString("0.00", CultureInfo.InvariantCulture) + (car.m_running ? " running" : " stopped")
             + (car.TouchDetected ? " held" : "") + (car.LevelComplete ? " LevelComplete" : "") + (car.GameOver ? " GameOver" : "")
             + ", picked " + car.menPicked + ", dropped " + car.MenDropped + " of " + car.MenToPickUpList.Count + "\n"
             + string.Join("\n", men) + "\n"

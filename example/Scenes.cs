@@ -522,10 +522,10 @@ public static class Scenes
             node.node = i;
         }
         var straight = Add<CarSpawner>("Car Spawner Right", piece.transform, -6, 2.7f);
-        straight.transform.localAngle = -90;
+        straight.transform.localEulerAngles = new Vector3(0, 0, -90);
         straight.CarPrefabs = cars;
         var curved = Add<CarSpawner>("Car Spawner Left", piece.transform, 6, 3.3f);
-        curved.transform.localAngle = 90;
+        curved.transform.localEulerAngles = new Vector3(0, 0, 90);
         curved.CarPrefabs = cars;
         curved.Path = piece.m_pathController;
         curved.SpawnInterval = 3.5f;
@@ -540,7 +540,7 @@ public static class Scenes
         var piece = BuildPiece("Train Crossing", false);
         var crossing = piece.gameObject.AddComponent<CrossingControl>();
         var spawner = Add<TrainSpwaner>("Train Spawner", piece.transform, -12, 3);
-        spawner.transform.localAngle = -90;
+        spawner.transform.localEulerAngles = new Vector3(0, 0, -90);
         spawner.TrainPrefab = Vehicle("Train", 5, true);
         crossing.TrainSpawners = new[] { spawner };
         Zone("TrainCollisionEnabler", piece.transform, -4, 3, 0.5f, 3);

@@ -1,7 +1,8 @@
-// Stand-in for the game's switch server: a small HTTP server on 127.0.0.1. It answers the posted form
-// (gameid, platid, versionnumber) with that game's switches from its switches file, in the shape of
-// ServerData / PlatData (status values as strings), sent as a JSON string literal that wraps the JSON;
-// a game the file does not know gets status "0".
+// Stand-in for the game's switch server: a small HTTP server on 127.0.0.1. It looks up the posted gameid
+// alone (platid and versionnumber are not read) in its switches file and answers with that game's entry as
+// the file has it, plus gameid and status "1", in the shape of ServerData / PlatData, sent as a JSON string
+// literal that wraps the JSON; a game the file does not know gets status "0". The switches' status values
+// in the file are strings ("1", "0"), as the game reads them; they are passed through unchanged.
 // Usage: dotnet run --project stubs/SwitchServer [-- --port 8080 --switches switches.json]
 using System;
 using System.IO;

@@ -52,7 +52,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -90,7 +89,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public T GetComponentInChildren<T>() => transform.Walk().SelectMany(t => t.gameObject.components).OfType<T>().FirstOrDefault();
         public bool CompareTag(string t) => tag == t;
         public static GameObject FindGameObjectWithTag(string t) => Engine.Live().FirstOrDefault(g => g.activeInHierarchy && g.tag == t);
     }
@@ -103,7 +101,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public bool CompareTag(string t) => gameObject.tag == t;
     }
 
@@ -137,9 +134,6 @@ namespace UnityEngine
         public void CancelInvoke() => Engine.CancelInvoke(this);
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(this, routine);
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopAllCoroutines() => Engine.StopCoroutine(this, null);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class Transform : Component, IEnumerable
@@ -148,7 +142,7 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
-        public float localAngle;
+        internal float localAngle;
 
         public Transform parent { get => parentValue; set => SetParent(value, true); }
         public int childCount => children.Count;

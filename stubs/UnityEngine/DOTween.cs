@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, OutQuad, InQuart, OutQuart, InBack, OutBack, InOutBounce }
+    public enum Ease { Linear, OutQuad, InQuart, OutQuart, InBack, OutBack, InOutBounce }
     public enum LoopType { Restart, Yoyo }
     public delegate void TweenCallback();
 

@@ -33,7 +33,7 @@ namespace UnityEngine
             float m = d.magnitude;
             return m <= maxDistanceDelta || m == 0 ? target : current + d / m * maxDistanceDelta;
         }
-        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
+        public override string ToString() => FormattableString.Invariant($"({x:0.00}, {y:0.00}, {z:0.00})");
     }
 
     public struct Vector2
@@ -56,7 +56,6 @@ namespace UnityEngine
             float d = from.magnitude * to.magnitude;
             return d < 1e-10f ? 0 : (float)(Math.Acos(Mathf.Clamp((from.x * to.x + from.y * to.y) / d, -1, 1)) * Mathf.Rad2Deg);
         }
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     public struct Color
@@ -64,7 +63,6 @@ namespace UnityEngine
         public float r, g, b, a;
         public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color white => new Color(1, 1, 1, 1);
-        public override string ToString() => $"RGBA({r:0.00}, {g:0.00}, {b:0.00}, {a:0.00})";
     }
 
     public static class Mathf

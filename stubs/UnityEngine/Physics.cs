@@ -43,11 +43,10 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = new Vector2(1, 1);
-        public Vector2 offset;
 
         internal (Vector2 min, Vector2 max) Bounds()
         {
-            var c = transform.TransformPoint(offset);
+            var c = transform.position;
             var s = transform.lossyScale;
             float hx = Math.Abs(size.x * s.x) / 2, hy = Math.Abs(size.y * s.y) / 2;
             float a = transform.eulerAngles.z * Mathf.Deg2Rad;
@@ -67,7 +66,6 @@ namespace UnityEngine
     {
         public Collider2D collider;
         public float distance;
-        public Vector2 point;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
@@ -142,7 +140,7 @@ namespace UnityEngine
                 float t0 = 0, t1 = distance;
                 if (!Slab(origin.x, d.x, min.x, max.x, ref t0, ref t1) || !Slab(origin.y, d.y, min.y, max.y, ref t0, ref t1)) continue;
                 if (best.collider == null || t0 < best.distance)
-                    best = new RaycastHit2D { collider = c, distance = t0, point = origin + d * t0 };
+                    best = new RaycastHit2D { collider = c, distance = t0 };
             }
             return best;
         }

@@ -27,7 +27,7 @@ public class RealisticEngineSound_mobile : MonoBehaviour
 
 public class iOSHapticFeedback
 {
-    public enum iOSFeedbackType { SelectionChange, ImpactLight, ImpactMedium, ImpactHeavy, Success, Warning, Failure, None }
+    public enum iOSFeedbackType { ImpactLight, ImpactMedium }
 
     public static readonly iOSHapticFeedback Instance = new iOSHapticFeedback();
 

@@ -26,7 +26,7 @@ namespace UnityEngine
         public static int height { get; set; } = 1920;
     }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
@@ -37,7 +37,7 @@ namespace UnityEngine
         internal static void Clear() => down.Clear();
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -117,8 +117,7 @@ namespace UnityEngine
 
     public class AndroidJavaProxy
     {
-        public readonly string javaInterface;
-        public AndroidJavaProxy(string javaInterface) => this.javaInterface = javaInterface;
+        public AndroidJavaProxy(string javaInterface) { }
     }
 
     public static class Social

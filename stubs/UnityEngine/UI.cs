@@ -12,10 +12,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
         public void RemoveAllListeners() => listeners.Clear();
-        public void Invoke()
-        {
-            foreach (var listener in listeners.ToArray()) listener();
-        }
     }
 }
 
@@ -67,7 +63,7 @@ namespace UnityEngine.UI
 
 namespace TMPro
 {
-    public enum TextAlignmentOptions { TopLeft, Top, TopRight, Left, Center, Right }
+    public enum TextAlignmentOptions { TopLeft, Top, TopRight }
 
     public class TMP_Text : UnityEngine.UI.Graphic
     {
