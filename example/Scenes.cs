@@ -227,7 +227,6 @@ public static class Scenes
         gcc.SPC = settings;
         gcc.TopPanel = (RectTransform)Obj("Top Panel", root, 0, 900).transform;
         gcc.CashAmountText = Add<TextMeshProUGUI>("Cash Amount", gcc.TopPanel);
-        gcc.CashAmountText.text = PlayerPrefs.GetInt("Cash").ToString();
         gcc.currentLevelText = Label("Current Level", gcc.TopPanel);
         gcc.nexLevelText = Label("Next Level", gcc.TopPanel);
 
@@ -486,7 +485,7 @@ public static class Scenes
         return zone;
     }
 
-    static EnemyCarControl Vehicle(string name, float length, bool train)
+    static EnemyCarControl Vehicle(string name, float length, bool train, float speed)
     {
         var go = Obj(name);
         go.tag = "EnemyCar";
@@ -496,9 +495,9 @@ public static class Scenes
         Box(go, 0.8f, length, false);
         var vehicle = go.AddComponent<EnemyCarControl>();
         vehicle.isTrain = train;
+        vehicle.speed = speed;
         if (train)
         {
-            vehicle.speed = 8;
             vehicle.TrainSprite = Blanks("Train", 2);
             vehicle.ASTrain = go.AddComponent<AudioSource>();
             vehicle.TrainHorn = new AudioClip("TrainHorn");
@@ -514,7 +513,7 @@ public static class Scenes
     {
         var piece = BuildPiece("Car Crossing", false);
         var crossing = piece.gameObject.AddComponent<CrossingControl>();
-        var cars = Fill(3, i => Vehicle("EnemyCar" + i, 1.4f, false));
+        var cars = Fill(3, i => Vehicle("EnemyCar" + i, 1.4f, false, 3 + 2 * i));
         for (int i = 0; i < 3; i++)
         {
             var node = Add<NodeBehaviour>("Node" + i, piece.m_pathController.transform, 6 - 7 * i, i == 1 ? 3.6f : 3.3f);
@@ -541,7 +540,7 @@ public static class Scenes
         var crossing = piece.gameObject.AddComponent<CrossingControl>();
         var spawner = Add<TrainSpwaner>("Train Spawner", piece.transform, -12, 3);
         spawner.transform.localEulerAngles = new Vector3(0, 0, -90);
-        spawner.TrainPrefab = Vehicle("Train", 5, true);
+        spawner.TrainPrefab = Vehicle("Train", 5, true, 8);
         crossing.TrainSpawners = new[] { spawner };
         Zone("TrainCollisionEnabler", piece.transform, -4, 3, 0.5f, 3);
         Zone("TrainCollisionDisabler", piece.transform, 4, 3, 0.5f, 3);

@@ -33,6 +33,10 @@ public class GarageControl : MonoBehaviour
             }
             startComplete = true;
         }
+        else
+        {
+            represetAllTheButtons();
+        }
     }
 
     void Update()

@@ -59,12 +59,6 @@ public class GenerateRoad : MonoBehaviour
                 drop.IndexNumber = manIndex;
                 drop.setIndex();
                 MS.DropOffPoints.Add(drop);
-                if (Random.Range(0, 2) == 0)
-                {
-                    Vector3 side = drop.DropPoint.transform.localPosition;
-                    drop.DropPoint.transform.localPosition = new Vector3(-side.x, side.y, side.z);
-                    drop.IG.right = !drop.IG.right;
-                }
                 if (i == stops - 1)
                 {
                     PlaceLastDestination(drop);

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The home panel's buttons (garage, leaderboard, rewarded cash), shown before the level starts. The garage
-/// button's notice lights when a random car can be bought or VIP has just been given.
+/// button's notice lights when a random car can be bought or VIP has just been given. Each check also shows
+/// the saved cash on the top panel: it runs at level load, after the random unlock and after a cash reward.
 /// </summary>
 public class HomePanelControl : MonoBehaviour
 {
@@ -35,5 +36,6 @@ public class HomePanelControl : MonoBehaviour
     public void CheckForButtonState()
     {
         GarageNotice.SetActive(PlayerPrefs.GetInt("Cash") >= 1000 || PlayerPrefs.GetInt("IndicatorForVIP") == 1);
+        GameCanvasControl.Instance.CashAmountText.text = PlayerPrefs.GetInt("Cash").ToString();
     }
 }

@@ -7,8 +7,6 @@ using UnityEngine;
 public class LevelGenerator : MonoBehaviour
 {
     public GenerateRoad GR;
-    public int NumberOfMen;
-    public int NumberOfCrossings;
 
     public void generateRoadMap()
     {
@@ -35,8 +33,8 @@ public class LevelGenerator : MonoBehaviour
         bool finalLevel = nextLevel == 6 || nextLevel == 13 || nextLevel == 21 || (level >= 21 && level % 10 == 0);
         GR.LDC.FinalorNormal = finalLevel ? 1 : 0;
 
-        NumberOfMen = Mathf.Min(5, 2 + (level - 1) / 4);
-        NumberOfCrossings = Mathf.Min(4, level / 2);
-        GR.LayRoad(NumberOfMen, NumberOfCrossings);
+        int numberOfMen = Mathf.Min(5, 2 + (level - 1) / 4);
+        int numberOfCrossings = Mathf.Min(4, level / 2);
+        GR.LayRoad(numberOfMen, numberOfCrossings);
     }
 }
