@@ -47,6 +47,14 @@ public class AdsTests
     }
 
     [Fact]
+    public void TheBackKeyQuits()
+    {
+        Game.Start();
+        Game.Do("key escape");
+        Assert.True(Application.quitRequested);
+    }
+
+    [Fact]
     public void ACloseWithFlagOnePaysThePendingCallbackOnce()
     {
         Game.Start();
@@ -91,6 +99,7 @@ public class AdsTests
         button.StartCoroutine(button.StartOnVideoAddCash());
         Game.Do("wait 2.1");
         Assert.Equal(1050, PlayerPrefs.GetInt("Cash"));
+        Assert.Contains("text Cash Amount: 1050", Game.Do("screen"));
         Assert.True(HomePanelControl.Instance.GarageNotice.activeSelf);
     }
 
@@ -98,6 +107,7 @@ public class AdsTests
     public void ComingBackAfterSixtySecondsOrMoreAsksForAnInterstitial()
     {
         Game.Start();
+        Game.Do("wait 40");
         Game.Do("background 30");
         Assert.True(TimerManager.Instance.PauseTimer < 60);
         Game.Do("background 61");

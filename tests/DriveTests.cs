@@ -4,6 +4,14 @@ using Xunit;
 
 public class DriveTests
 {
+    /// <summary>Drives to the last passenger's pick-up and reads the destination pop-up on screen.</summary>
+    static string DestinationPopUp()
+    {
+        for (int i = 0; i < 2 * Game.Car.MenToPickUpList.Count - 1; i++) Game.DriveToNextStop();
+        Game.Do("wait 1.5");
+        return Game.Do("screen").Split('\n').Last(l => l.StartsWith("  text Text: ")).Substring("  text Text: ".Length);
+    }
+
     [Fact]
     public void HoldingDrivesThroughTheLevelAndContinueSetsUpTheNext()
     {
@@ -37,21 +45,21 @@ public class DriveTests
         Game.Do("press continue");
         Game.Do("wait 1");
         Assert.Equal(0, Game.Car.MenDropped);
-        Assert.Contains("Level: 关卡2", Game.Do("screen"));
+        screen = Game.Do("screen");
+        Assert.Contains("Level: 关卡2", screen);
+        Assert.Contains("Cash Amount: " + Game.Fares.Sum(), screen);
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
-    public void VipDoublesTheFareAndTheCitysLandmarkTriplesItWithFireworks()
+    public void VipDoublesTheFareAndTheCitysLandmarkTriplesItNotSixTimesWithFireworks()
     {
-        Game.Start(() => PlayerPrefs.SetInt("VIP", 1));
+        Game.Start(() => { PlayerPrefs.SetInt("VIP", 1); PlayerPrefs.SetInt("CurrentLevel", 5); }, seed: 6);
+        Assert.Equal("自由女神像", DestinationPopUp());
         Game.PlayLevel();
-        Assert.All(Game.Fares, fare => { Assert.InRange(fare, 40, 88); Assert.Equal(0, fare % 2); });
-
-        Game.Start(() => PlayerPrefs.SetInt("CurrentLevel", 5));
-        Game.PlayLevel();
-        Assert.All(Game.Fares.Take(Game.Fares.Count - 1), fare => Assert.InRange(fare, 20, 44));
-        Assert.InRange(Game.Fares.Last(), 60, 132);
+        Assert.True(Game.Car.LevelComplete);
+        Assert.All(Game.Fares.Take(Game.Fares.Count - 1), fare => { Assert.InRange(fare, 40, 88); Assert.Equal(0, fare % 2); });
+        Assert.InRange(Game.Fares.Last(), 60, 119);
         Assert.Equal(0, Game.Fares.Last() % 3);
         Game.Do("wait 1");
         Assert.Contains(Engine.Live(), go => go.name.StartsWith("Firework"));
@@ -59,35 +67,30 @@ public class DriveTests
     }
 
     [Fact]
-    public void PickUpPanelShowsOnlyTheNextPassengersCall()
+    public void DrivingOnFromADropShowsTheNextPassengersCall()
     {
         Game.Start();
-        var canvas = Game.Canvas;
-        canvas.showPickUpPanel(0);
-        Assert.False(canvas.PickUpPanel.activeSelf);
-        Game.Car.menPicked = 2;
-        canvas.showPickUpPanel(0);
-        Assert.False(canvas.PickUpPanel.activeSelf);
-        Game.Car.menPicked = 1;
-        canvas.showPickUpPanel(0);
-        Assert.True(canvas.PickUpPanel.activeSelf);
-        Assert.Equal(canvas.pickUpStrings[1], canvas.PickUpText.text);
+        Game.DriveToNextStop();
+        Assert.DoesNotContain("Pick Up Panel", Game.Do("screen"));
+        Game.DriveToNextStop();
+        Game.Do("wait 2");
+        Game.Do("hold 1");
+        Game.Do("wait 0.5");
+        Assert.Contains("text Pick Up Text: " + Game.Canvas.pickUpStrings[1], Game.Do("screen"));
     }
 
     [Fact]
-    public void NormalLevelsStepThroughTheNormalLocationsAndWrap()
+    public void TheLastPickUpAsksForTheNormalLocationAndLevelsStepThroughThemAndWrap()
     {
         Game.Start();
+        Assert.Equal("带我去邮局", DestinationPopUp());
         Game.PlayLevel();
         Assert.Equal(1, PlayerPrefs.GetInt("NormalLocationCount"));
-        var landmark = GameManager.Instance.LDC;
-        Assert.Equal("快点，我上班要迟到了!", landmark.LastLocationString());
-        PlayerPrefs.SetInt("NormalLocationCount", 0);
-        Assert.Equal("带我去邮局", landmark.LastLocationString());
-        PlayerPrefs.SetInt("NormalLocationCount", 2);
-        Assert.Contains(landmark.LastLocationString(), new[] { "送我去学校", "去学校", "快点!我上学要迟到了", "让我们去上学吧", "带我去学校" });
-        PlayerPrefs.SetInt("NormalLocationCount", 5);
-        Assert.Contains("超市", landmark.LastLocationString());
+
+        Game.Start(() => PlayerPrefs.SetInt("NormalLocationCount", 2));
+        Assert.Contains(DestinationPopUp(), new[] { "送我去学校", "去学校", "快点!我上学要迟到了", "让我们去上学吧", "带我去学校" });
+        Game.Start(() => PlayerPrefs.SetInt("NormalLocationCount", 5));
+        Assert.Contains("超市", DestinationPopUp());
 
         Game.Start(() => PlayerPrefs.SetInt("NormalLocationCount", 9));
         Assert.Equal("车站", GameManager.Instance.LDC.LocationName.locationText.text);
@@ -107,6 +110,7 @@ public class DriveTests
         string text = man.transform.GetChild(0).GetChild(0).GetComponent<TMPro.TextMeshPro>().text;
         Assert.StartsWith(before[5] + " <sprite=", text);
         Assert.Equal(0, PlayerPrefs.GetInt("inspireTextIndex"));
+        Assert.NotEqual(before, Game.Canvas.InspirationTexts);
         Assert.Equal(before.OrderBy(t => t), Game.Canvas.InspirationTexts.OrderBy(t => t));
         Assert.Contains("谢谢", before);
     }

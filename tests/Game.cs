@@ -28,7 +28,7 @@ static class Game
     /// <summary>Each rise of the saved cash while the tests drove the game.</summary>
     public static readonly List<int> Fares = new List<int>();
 
-    static void RunUntil(Func<bool> done, float seconds)
+    public static void RunUntil(Func<bool> done, float seconds)
     {
         for (int i = 0; i < seconds / Engine.FrameTime && !done(); i++)
         {
@@ -38,14 +38,17 @@ static class Game
         }
     }
 
-    /// <summary>Holds the screen until the taxi stops at a line, crashes or ends the level.</summary>
-    public static void DriveToNextStop()
+    /// <summary>Holds the screen until done, a crash or the level's end, then lets go.</summary>
+    public static void HoldUntil(Func<bool> done)
     {
         RunUntil(() => Car.m_running && !Car.GameOver, 5);
         Canvas.TouchDetected();
-        RunUntil(() => !Car.m_running || Car.GameOver || Car.LevelComplete, 30);
+        RunUntil(() => done() || Car.GameOver || Car.LevelComplete, 30);
         Canvas.NotTouching();
     }
+
+    /// <summary>Holds the screen until the taxi stops at a line, crashes or ends the level.</summary>
+    public static void DriveToNextStop() => HoldUntil(() => !Car.m_running);
 
     public static void PlayLevel()
     {

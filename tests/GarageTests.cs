@@ -29,6 +29,7 @@ public class GarageTests
         Game.Do("wait 5");
         int id = PlayerPrefs.GetInt("CarId");
         Assert.Equal(500, PlayerPrefs.GetInt("Cash"));
+        Assert.Contains("text Cash Amount: 500", Game.Do("screen"));
         Assert.Equal(4, Panel(0).LockedCar.Count);
         Assert.DoesNotContain(id, Panel(0).LockedCar);
         Assert.Equal(1, PlayerPrefs.GetInt("NormalCar" + id));
@@ -101,8 +102,7 @@ public class GarageTests
         Assert.True(GameManager.Instance.VIPGiftPanel.activeSelf);
         Assert.True(HomePanelControl.Instance.GarageNotice.activeSelf);
         Game.Do("press garage");
-        Game.Do("press car 1");
-        Assert.Equal("VIPCar", PlayerPrefs.GetString("CarType"));
+        Assert.True(Panel(2).CarButtons[1].CarImage.gameObject.activeSelf);
         Game.Do("press car 1");
         Assert.Equal("VIPCar1", CarSprite);
 
@@ -118,13 +118,15 @@ public class GarageTests
         OpenGarage();
         Assert.Equal("garage panel 0", Game.Do("swipe right"));
         Assert.Equal("garage panel 1", Game.Do("swipe left"));
-        Assert.Equal("garage panel 2", Game.Do("swipe left"));
-        Assert.Equal("garage panel 2", Game.Do("swipe left"));
 
-        var garage = Scenes.Garage;
-        garage.Strip.localPosition = new Vector3(-1080 * 0.6f, 0, 0);
-        Assert.Equal(1, garage.GetCurrentSubPanelNumber(false, 0));
-        garage.Strip.localPosition = new Vector3(400, 0, 0);
-        Assert.Equal(0, garage.GetCurrentSubPanelNumber(false, 0));
+        var slowDrag = new UnityEngine.EventSystems.PointerEventData { pressPosition = new Vector2(540, 960), position = new Vector2(240, 960) };
+        Scenes.Drag.OnDrag(slowDrag);
+        Game.Do("wait 0.5");
+        Scenes.Drag.OnEndDrag(slowDrag);
+        Game.Do("wait 0.5");
+        Assert.Equal(1, Scenes.Garage.SelectedSubPanelNumber);
+
+        Assert.Equal("garage panel 2", Game.Do("swipe left"));
+        Assert.Equal("garage panel 2", Game.Do("swipe left"));
     }
 }

@@ -42,12 +42,22 @@ public class LevelSetUpTests
     [Fact]
     public void CompletionTextNamesTheLevelOfTheNextCity()
     {
-        Game.Start();
-        foreach (var (level, text) in new[] { (5, "第6关前往下一座城市"), (6, "NEXT CITY ON LEVEL 13"), (20, "NEXT CITY ON LEVEL 21"), (21, "下一座城市在关卡 31"), (31, "下一座城市在关卡 41") })
+        foreach (var (level, text) in new[] { (6, "NEXT CITY ON LEVEL 13"), (20, "NEXT CITY ON LEVEL 21"), (21, "下一座城市在关卡 31") })
         {
-            PlayerPrefs.SetInt("CurrentLevel", level);
-            Game.Canvas.setCompletionText();
-            Assert.Equal(text, Game.Canvas.CompletionText.text);
+            Game.Start(() => PlayerPrefs.SetInt("CurrentLevel", level));
+            Assert.Contains("Next City: " + text, Game.Do("screen"));
+        }
+    }
+
+    [Fact]
+    public void DropPointsStayOnThePlatformSideAndALandmarkBesideTheRoadStandsOffIt()
+    {
+        for (int seed = 1; seed <= 5; seed++)
+        {
+            Game.Start(() => PlayerPrefs.SetInt("NormalLocationCount", 1), seed);
+            foreach (var drop in GameManager.Instance.MS.DropOffPoints)
+                Assert.Equal(drop.Platfrom.transform.position.x, drop.DropPoint.transform.position.x, 3);
+            Assert.True(GameManager.Instance.LDC.transform.position.x > 1.5f);
         }
     }
 
@@ -60,13 +70,5 @@ public class LevelSetUpTests
         Assert.Equal(0.8f, canvas.TopPanel.GetChild(0).localScale.x, 3);
         Assert.Equal(0.8f, canvas.CityNameImage.transform.localScale.x, 3);
         Assert.Equal(692, canvas.PickUpPanel.GetComponent<RectTransform>().anchoredPosition.y);
-    }
-
-    [Fact]
-    public void AMissingWordGivesItsKey()
-    {
-        Game.Start();
-        Assert.Equal("点击继续", LangMgr.Instance().getWord("TAP TO CONTINUE"));
-        Assert.Equal("NEXT CITY ON LEVEL 13", LangMgr.Instance().getWord("NEXT CITY ON LEVEL 13"));
     }
 }

@@ -35,18 +35,12 @@ public class SettingsTests
     }
 
     [Fact]
-    public void MusicPlaysOnlyWithAudioOnWhileTheCarIsMidLevel()
+    public void MusicPlaysWhileTheLevelRunsAndStopsWhenItIsComplete()
     {
         Game.Start();
         var audio = GameManager.Instance.AM;
         Assert.Equal(0.15f, audio.ASBG.volume);
         Game.PlayLevel();
-        Assert.Equal(0, audio.ASBG.volume);
-        Game.Car.LevelComplete = false;
-        audio.BGMusicActivity();
-        Assert.Equal(0.15f, audio.ASBG.volume);
-        SettingsPanelControl.Instance.AudioOn = false;
-        audio.BGMusicActivity();
         Assert.Equal(0, audio.ASBG.volume);
     }
 

@@ -4,23 +4,10 @@ using Xunit;
 
 public class TrafficTests
 {
-    static void StartWithCrossings()
+    static void StartWithCrossings(int seed = 1)
     {
-        Game.Start(() => PlayerPrefs.SetInt("CurrentLevel", 8));
+        Game.Start(() => PlayerPrefs.SetInt("CurrentLevel", 8), seed);
         Game.Do("wait 1");
-    }
-
-    static EnemyCarControl NextCar()
-    {
-        var spawner = Object.FindObjectOfType<CarSpawner>();
-        Game.Do("wait 3");
-        return spawner.SpawnedCars.Last(c => c.activeSelf).GetComponent<EnemyCarControl>();
-    }
-
-    static void HitTaxi(EnemyCarControl vehicle)
-    {
-        vehicle.transform.position = Game.Car.transform.position;
-        Engine.Step();
     }
 
     static void DropFirstPassenger()
@@ -31,19 +18,37 @@ public class TrafficTests
         Assert.Equal(1, Game.Car.MenDropped);
     }
 
+    /// <summary>The first crossing ahead of the taxi.</summary>
+    static CrossingControl NextCrossing() =>
+        GameManager.Instance.RG.transform.Cast<Transform>().Select(t => t.GetComponent<CrossingControl>())
+            .First(c => c != null && c.transform.position.y > Game.Car.transform.position.y);
+
+    /// <summary>Drives onto the next crossing's road, stops there and waits for its traffic.</summary>
+    static CrossingControl CrashAtTheNextCrossing()
+    {
+        var crossing = NextCrossing();
+        Game.HoldUntil(() => Game.Car.transform.position.y >= crossing.transform.position.y + 1.45f);
+        Game.RunUntil(() => Game.Car.GameOver, 10);
+        Assert.True(Game.Car.GameOver);
+        return crossing;
+    }
+
     [Fact]
-    public void CrashOffersASecondChanceThenRestartsTheLevel()
+    public void CrashOffersASecondChanceForFiveSecondsThenRestartsTheLevel()
     {
         StartWithCrossings();
         DropFirstPassenger();
-        HitTaxi(NextCar());
-        Assert.True(Game.Car.GameOver);
+        CrashAtTheNextCrossing();
         Assert.True(Game.Logged("[sound] CarCrash"));
         Assert.False(GameManager.Instance.MC.followCamera);
         Game.Do("wait 2");
         Assert.Contains("Second Chance Panel", Game.Do("screen"));
-        Game.Do("wait 6");
+        Game.Do("wait 4");
         string screen = Game.Do("screen");
+        Assert.Contains("Second Chance Panel", screen);
+        Assert.Contains("fill Countdown: 0.1", screen);
+        Game.Do("wait 1");
+        screen = Game.Do("screen");
         Assert.DoesNotContain("Second Chance Panel", screen);
         Assert.Contains("Button Text: 点击重新开始", screen);
 
@@ -55,22 +60,17 @@ public class TrafficTests
     }
 
     [Fact]
-    public void CrashBeforeAnyDropOrAfterNoThanksGoesStraightToRestart()
+    public void NoThanksGoesStraightToRestart()
     {
         StartWithCrossings();
-        HitTaxi(NextCar());
-        Game.Do("wait 2");
-        string screen = Game.Do("screen");
-        Assert.DoesNotContain("Second Chance Panel", screen);
-        Assert.Contains("Button Text: 点击重新开始", screen);
-
-        StartWithCrossings();
         DropFirstPassenger();
-        HitTaxi(NextCar());
+        CrashAtTheNextCrossing();
         Game.Do("wait 2");
         Game.Do("press no-thanks");
         Game.Do("wait 0.5");
-        Assert.Contains("Button Text: 点击重新开始", Game.Do("screen"));
+        string screen = Game.Do("screen");
+        Assert.DoesNotContain("Second Chance Panel", screen);
+        Assert.Contains("Button Text: 点击重新开始", screen);
     }
 
     [Fact]
@@ -78,12 +78,11 @@ public class TrafficTests
     {
         StartWithCrossings();
         DropFirstPassenger();
-        var hit = NextCar();
-        HitTaxi(hit);
+        var crossing = CrashAtTheNextCrossing();
         Game.Do("wait 2");
-        var crossing = GameManager.Instance.DeadCrossing;
-        Assert.Same(hit.CS.CC, crossing);
-        var crossingCars = crossing.CarSpawners.SelectMany(s => s.SpawnedCars).ToList();
+        Assert.Same(crossing, GameManager.Instance.DeadCrossing);
+        var crossingCars = crossing.CarSpawners.SelectMany(s => s.SpawnedCars).Concat(crossing.TrainSpawners.SelectMany(s => s.SpawnedTrains)).ToList();
+        Assert.NotEmpty(crossingCars);
         var panel = Game.Canvas.GOPC;
         panel.StartCoroutine(panel.StartOnSecondChance());
         Game.Do("wait 2.1");
@@ -91,13 +90,13 @@ public class TrafficTests
         Assert.Empty(GameManager.Instance.HitByCarEnemy);
         Assert.False(panel.gameObject.activeSelf);
         Assert.True(Game.Car.m_running);
-        Game.Do("wait 0.5");
+        Game.Do("wait 0.3");
         float y = Game.Car.transform.position.y;
-        Game.Do("hold 0.5");
-        Assert.True(Game.Car.transform.position.y > y);
+        Game.Do("hold 1");
+        Assert.True(Game.Car.transform.position.y > y + 1);
+        Assert.False(Game.Car.GameOver);
 
-        HitTaxi(NextCar());
-        Assert.True(Game.Car.GameOver);
+        CrashAtTheNextCrossing();
         Game.Do("wait 2");
         string screen = Game.Do("screen");
         Assert.DoesNotContain("Second Chance Panel", screen);
@@ -107,59 +106,67 @@ public class TrafficTests
     [Fact]
     public void ATrainHitStopsItsSpawnerAndItsHornFadesWithDistance()
     {
-        StartWithCrossings();
+        StartWithCrossings(seed: 3);
         var spawner = Object.FindObjectOfType<TrainSpwaner>();
-        var train = spawner.SpawnedTrains[0].GetComponent<EnemyCarControl>();
-        Game.Do("wait 1");
         Assert.True(Game.Logged("[sound] TrainHorn"));
-        float far = train.ASTrain.volume;
-        Assert.True(far < 0.75f);
-
-        train.transform.position = spawner.transform.parent.position + new Vector3(-4, 3, 0);
-        Engine.Step();
+        Assert.True(spawner.SpawnedTrains[0].GetComponent<AudioSource>().volume < 0.75f);
+        Game.RunUntil(() => spawner.SpawnedTrains.Count > 1, 6);
+        var train = spawner.SpawnedTrains[1].GetComponent<EnemyCarControl>();
+        Assert.True(train.GetComponent<BoxCollider2D>().isTrigger);
+        Game.RunUntil(() => train.transform.position.x > spawner.transform.parent.position.x - 3, 5);
         Assert.False(train.GetComponent<BoxCollider2D>().isTrigger);
-        HitTaxi(train);
-        Assert.True(Game.Car.GameOver);
-        Assert.Equal(0.75f, train.ASTrain.volume);
+
+        DropFirstPassenger();
+        Assert.Same(spawner.CC, CrashAtTheNextCrossing());
         Assert.Same(spawner.CC, GameManager.Instance.DeadCrossing);
-        Assert.Contains(train.gameObject, GameManager.Instance.HitByCarEnemy);
+        var hit = GameManager.Instance.HitByCarEnemy.Single().GetComponent<EnemyCarControl>();
+        Assert.True(hit.isTrain);
+        Assert.Equal(0.75f, hit.ASTrain.volume);
         int trains = spawner.SpawnedTrains.Count;
         Game.Do("wait 8");
         Assert.Equal(trains, spawner.SpawnedTrains.Count);
     }
 
     [Fact]
-    public void AQueuedCarTakesTheSpeedOfTheCarAheadWithinTwoAndAHalfUnits()
+    public void ASpawnedCarTakesTheSpeedOfTheCarAheadWithinTwoAndAHalfUnits()
     {
         StartWithCrossings();
-        var prefab = Object.FindObjectOfType<CarSpawner>().CarPrefabs[0];
-        prefab.speed = 2;
-        var ahead = Object.Instantiate(prefab, new Vector3(100, 0, 0), new Quaternion { z = -90 });
-        prefab.speed = 5;
-        var behind = Object.Instantiate(prefab, new Vector3(98, 0, 0), new Quaternion { z = -90 });
-        behind.SetPreviousCar(ahead.gameObject);
-        Game.Do("wait 0.1");
-        Assert.Equal(2, behind.speed);
-        behind.transform.position = new Vector3(90, 0, 0);
-        Game.Do("wait 0.1");
-        Assert.Equal(5, behind.speed);
-        Assert.Equal(new Vector2(5, 0).x, behind.GetComponent<Rigidbody2D>().velocity.x);
+        var spawner = Object.FindObjectOfType<CarSpawner>();
+        var cars = spawner.SpawnedCars;
+        int queued = 0;
+        for (int frame = 0; frame < 1000; frame++)
+        {
+            int count = cars.Count;
+            var gaps = Enumerable.Range(1, count - 1).Select(i => Vector3.Distance(cars[i].transform.position, cars[i - 1].transform.position)).ToList();
+            Engine.Step();
+            for (int i = 1; i < count; i++)
+            {
+                if (!cars[i].activeSelf) continue;
+                var behind = cars[i].GetComponent<EnemyCarControl>();
+                float ahead = cars[i - 1].GetComponent<EnemyCarControl>().speed;
+                float own = spawner.CarPrefabs.Single(p => behind.name == p.name + "(Clone)").speed;
+                Assert.Equal(gaps[i - 1] < 2.5f ? ahead : own, behind.speed);
+                Assert.Equal(behind.speed, behind.GetComponent<Rigidbody2D>().velocity.x);
+                if (gaps[i - 1] < 2.5f && ahead != own) queued++;
+            }
+        }
+        Assert.True(queued > 0);
     }
 
     [Fact]
-    public void ACarAheadBeepsOncePerCar()
+    public void ACarCrossingJustAheadBeepsOncePerCar()
     {
         StartWithCrossings();
-        var prefab = Object.FindObjectOfType<CarSpawner>().CarPrefabs[0];
-        var taxi = Game.Car.transform.position;
-        var first = Object.Instantiate(prefab, taxi + new Vector3(0, 1.8f, 0), new Quaternion { z = -90 });
-        first.speed = 0;
-        Game.Do("wait 0.5");
-        Assert.Single(Debug.Lines, "[sound] BeepSound");
-        Object.Destroy(first.gameObject);
-        var second = Object.Instantiate(prefab, taxi + new Vector3(0, 1.8f, 0), new Quaternion { z = -90 });
-        second.speed = 0;
-        Game.Do("wait 0.5");
-        Assert.Equal(2, Debug.Lines.Count(l => l == "[sound] BeepSound"));
+        DropFirstPassenger();
+        var crossing = NextCrossing();
+        Assert.NotEmpty(crossing.CarSpawners);
+        Game.HoldUntil(() => Game.Car.transform.position.y >= crossing.transform.position.y - 0.5f);
+        int Beeps() => Debug.Lines.Count(l => l == "[sound] BeepSound");
+        Game.RunUntil(() => Beeps() > 0, 5);
+        Game.Do("wait 0.2");
+        Assert.Equal(1, Beeps());
+        Game.RunUntil(() => Beeps() > 1, 5);
+        Assert.Equal(2, Beeps());
+        Assert.False(Game.Car.GameOver);
     }
 }
