@@ -33,6 +33,13 @@ public class TrafficTests
         return crossing;
     }
 
+    static void AssertOnlyTheRestartIsOffered()
+    {
+        string screen = Game.Do("screen");
+        Assert.DoesNotContain("Second Chance Panel", screen);
+        Assert.Contains("Button Text: 点击重新开始", screen);
+    }
+
     [Fact]
     public void CrashOffersASecondChanceForFiveSecondsThenRestartsTheLevel()
     {
@@ -48,9 +55,7 @@ public class TrafficTests
         Assert.Contains("Second Chance Panel", screen);
         Assert.Contains("fill Countdown: 0.1", screen);
         Game.Do("wait 1");
-        screen = Game.Do("screen");
-        Assert.DoesNotContain("Second Chance Panel", screen);
-        Assert.Contains("Button Text: 点击重新开始", screen);
+        AssertOnlyTheRestartIsOffered();
 
         Game.Do("press continue");
         Game.Do("wait 1");
@@ -68,9 +73,7 @@ public class TrafficTests
         Game.Do("wait 2");
         Game.Do("press no-thanks");
         Game.Do("wait 0.5");
-        string screen = Game.Do("screen");
-        Assert.DoesNotContain("Second Chance Panel", screen);
-        Assert.Contains("Button Text: 点击重新开始", screen);
+        AssertOnlyTheRestartIsOffered();
     }
 
     [Fact]
@@ -98,9 +101,7 @@ public class TrafficTests
 
         CrashAtTheNextCrossing();
         Game.Do("wait 2");
-        string screen = Game.Do("screen");
-        Assert.DoesNotContain("Second Chance Panel", screen);
-        Assert.Contains("Button Text: 点击重新开始", screen);
+        AssertOnlyTheRestartIsOffered();
     }
 
     [Fact]
