@@ -48,11 +48,6 @@ public class AdsManagerInfo : MonoBehaviour
             jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); // 获取unity的java类
             jo = jc.GetStatic<AndroidJavaObject>("currentActivity"); // 获取当前Activity对象
             jo.Call("setListener", new ExActivityListener());
-
-            // This can run before RequestServer has replied, so the exit flag sent is whatever
-            // forceToExit holds now. hasInit then turns the later call from RequestServer into a
-            // no-op.
-            checkInit();
         }
     }
 

@@ -13,8 +13,6 @@ public class DragControl : MonoBehaviour, IDragHandler, IEndDragHandler
     {
         if (GaC.startComplete &&!GaC.disableScrolling)
         {
-
-            GaC.dragging = false;
             float dragPos = eventData.pressPosition.x - eventData.position.x;
             // Drags of 0.3 seconds or less count as a flick and step one panel. A dragPos above
             // zero means the finger moved left, so the step is +1.
@@ -33,7 +31,8 @@ public class DragControl : MonoBehaviour, IDragHandler, IEndDragHandler
             if(SettingsPanelControl.Instance.VibrationOn)
 				iOSHapticFeedback.Instance.Trigger(iOSHapticFeedback.iOSFeedbackType.ImpactLight);
         }
-        // This is reset even when scrolling is disabled, so the next drag is timed from zero.
+        // These are reset even when scrolling is disabled, so the next drag is timed from zero.
+        GaC.dragging = false;
         dragTimer = 0;
     }
 private void Update()

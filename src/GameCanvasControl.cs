@@ -34,7 +34,7 @@ public class GameCanvasControl : MonoBehaviour
     public Color[] cityNameColor = new Color[10];
     public string[] cityName = new string[10];
 
-    public string[] lastLocation = new string[10];
+    public string[] lastLocation = new string[11];
 
     public Color[] cityNameBGColor = new Color[10];
     public bool permitTouching;

@@ -267,6 +267,7 @@ public class GameOverPanelControl : MonoBehaviour
 
     public void OnSecondChanceButtonPressed()
     {
+        activateTimer = false;
         AdsManagerInfo.Instance.PlayAdsVideo(OnSecondChance);
     }
 

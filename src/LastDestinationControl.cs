@@ -9,11 +9,11 @@ using Newtonsoft.Json;
 public class LastDestinationControl : MonoBehaviour {
     public GameObject Monument;
     [Header("Final Location Parameters")]
-    public Vector3[] monumentPosition = new Vector3[10];
-    public Vector3[] locationNamePosition = new Vector3[10];
-    public float[] monumentScale = new float[10];
-    public Vector3[] locationGap = new Vector3[10];
-    public Sprite[] monumentSprite = new Sprite[10];
+    public Vector3[] monumentPosition = new Vector3[11];
+    public Vector3[] locationNamePosition = new Vector3[11];
+    public float[] monumentScale = new float[11];
+    public Vector3[] locationGap = new Vector3[11];
+    public Sprite[] monumentSprite = new Sprite[11];
     /// <summary>
     /// Indexed by savedCityIndex, which can reach 10, so this array has 11 entries.
     /// </summary>
@@ -201,10 +201,12 @@ public class LastDestinationControl : MonoBehaviour {
 
         Instantiate(MonumentParticle[UnityEngine.Random.Range(0, MonumentParticle.Length)]).transform.position = particleAttachmentPosition;
 
-        // Haptics and sound both depend on the vibration setting and stop once the level is
-        // complete, while particles keep spawning.
+        // Haptics follow the vibration setting and sound the audio setting. Both stop once the
+        // level is complete, while particles keep spawning.
         if (SettingsPanelControl.Instance.VibrationOn && !Car.LevelComplete) {
             iOSHapticFeedback.Instance.Trigger(iOSHapticFeedback.iOSFeedbackType.ImpactLight);
+        }
+        if (!Car.LevelComplete) {
             AudioManager.Instance.playSFX("FireWork", .25f);
         }
 

@@ -17,7 +17,7 @@ public class ShadowControl : MonoBehaviour
 
     void Update()
     {
-        CarRotation = Rb.rotation;
+        CarRotation = Mathf.Repeat(Rb.rotation, 360f);
 
         if (CarRotation>0)
         {

@@ -15,6 +15,7 @@ public class SpriteAnimator : MonoBehaviour
     SpriteRenderer sp;
 
     bool set;
+    IEnumerator walkAnimation;
 
     void Start()
     {
@@ -35,7 +36,13 @@ public void PlayWalkingAnimation()
 
         PlayWalkAnimation = true;
 
-        StartCoroutine(WalkAnimation());
+        // A walk already running is stopped, so only one loop steps the sprites.
+        if (walkAnimation != null)
+        {
+            StopCoroutine(walkAnimation);
+        }
+        walkAnimation = WalkAnimation();
+        StartCoroutine(walkAnimation);
        
     }
 

@@ -144,7 +144,7 @@ public class SubGarageControl : MonoBehaviour
                     transform.DOScale(transform.localScale.x, 0.5f).OnComplete(delegate
                     {
                         Garage.represetAllTheButtons();
-                        CarButtons[CarId].PlayUnlockAnimation();
+                        CarButtons[CarId - IndexMin].PlayUnlockAnimation();
                     });
                 }
             }

@@ -77,6 +77,20 @@ public class TrafficTests
     }
 
     [Fact]
+    public void PressingSecondChanceStopsTheCountdown()
+    {
+        StartWithCrossings();
+        DropFirstPassenger();
+        CrashAtTheNextCrossing();
+        Game.Do("wait 2");
+        Game.Do("press second-chance");
+        Game.Do("wait 5");
+        string screen = Game.Do("screen");
+        Assert.Contains("Second Chance Panel", screen);
+        Assert.DoesNotContain("Button Text: 点击重新开始", screen);
+    }
+
+    [Fact]
     public void SecondChanceClearsTheCrossingAndASecondCrashEndsTheRun()
     {
         StartWithCrossings();
