@@ -51,16 +51,16 @@ public static class Program
     {
         var words = line.Trim().Split(' ', 2);
         string arg = words.Length > 1 ? words[1].Trim() : "";
-        bool timed = words[0] == "wait" || words[0] == "hold" || words[0] == "background";
-        float seconds = 0;
-        if (timed && !float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
-            return words[0] + " takes a number of seconds, not '" + arg + "'";
+        bool isNumber = float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds);
+        string notANumber = words[0] + " takes a number of seconds, not '" + arg + "'";
         switch (words[0])
         {
             case "wait":
+                if (!isNumber) return notANumber;
                 Engine.Run(seconds);
                 return "";
             case "hold":
+                if (!isNumber) return notANumber;
                 Scenes.Canvas.TouchDetected();
                 Engine.Run(seconds);
                 Scenes.Canvas.NotTouching();
@@ -77,6 +77,7 @@ public static class Program
                 Engine.Step();
                 return "";
             case "background":
+                if (!isNumber) return notANumber;
                 Engine.Broadcast("OnApplicationPause", true);
                 Engine.Broadcast("OnApplicationFocus", false);
                 Time.Away(seconds);
