@@ -5,8 +5,8 @@ public class CanvasSplash : MonoBehaviour
 {
     private void Awake()
     {
-        this.SetSplash();
-        base.Invoke("LoadGame", 4f);
+        SetSplash();
+        Invoke("LoadGame", 4f);
     }
 
     private void OnSdkInitializedEvent(string adUnitId)
@@ -15,23 +15,23 @@ public class CanvasSplash : MonoBehaviour
 
     private void LoadGame()
     {
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     private void SetSplash()
     {
-        float num = (float)Screen.height / (float)Screen.width;
-        if (num < 1.5f)
+        float aspectRatio = (float)Screen.height / Screen.width;
+        if (aspectRatio < 1.5f)
         {
-            this.iPadSplash.SetActive(true);
-            this.iPhoneSplash.SetActive(false);
+            iPadSplash.SetActive(true);
+            iPhoneSplash.SetActive(false);
         }
         else
         {
-            this.iPhoneSplash.SetActive(true);
-            this.iPadSplash.SetActive(false);
+            iPhoneSplash.SetActive(true);
+            iPadSplash.SetActive(false);
         }
-        this.SecondSplash.SetActive(true);
+        SecondSplash.SetActive(true);
     }
 
     [SerializeField]
