@@ -199,11 +199,11 @@ public class ManController : MonoBehaviour
                 }
                 var InspireText = Instantiate(this.InspireText);
             
-               	if(ManDropPoint.GetComponent<IndexControl>().middle){
+               	if(ManDropPoint.middle){
 					InspireText.transform.position = this.transform.position + new Vector3(0,0,0);
 					
 				}
-				else if(ManDropPoint.GetComponent<IndexControl>().right)
+				else if(ManDropPoint.right)
 					{
 					InspireText.transform.position = this.transform.position + new Vector3(-0.25f,0,0);		
 					}
@@ -256,9 +256,9 @@ public class ManController : MonoBehaviour
                 InspireText.transform.DOScale(0f, 0.5f).SetDelay(1.5f).SetEase(Ease.OutBack);
                
                 // The final-stop bonus needs every passenger picked up and LDC in final mode.
-                if (Car.menPicked == Car.MenToPickUpList.Count && LDC.GetComponent<LastDestinationControl>().FinalorNormal == 1)
+                if (Car.menPicked == Car.MenToPickUpList.Count && LDC.FinalorNormal == 1)
                 {
-                    LDC.GetComponent<LastDestinationControl>().ActivateFireWorks();
+                    LDC.ActivateFireWorks();
                     multipler = 3;
                 }
                 
