@@ -270,7 +270,7 @@ public class AdsManagerInfo : MonoBehaviour
                 // commands and a missing flag are ignored.
                 case Const.CMD_CLOSE_VIEDO:
                     {
-                        dic.TryGetValue("flag", out string flag);
+                        dic.TryGetValue(Const.FLAG, out string flag);
                         if (flag == Const.FLAG_TRUE)
                         {
                             ReceiveVideoReward();
@@ -279,7 +279,7 @@ public class AdsManagerInfo : MonoBehaviour
                     break;
                 case Const.CMD_CLOSE_INTERSTITIAL:
                     {
-                        dic.TryGetValue("flag", out string flag);
+                        dic.TryGetValue(Const.FLAG, out string flag);
                         if (flag == Const.FLAG_TRUE)
                         {
                             ReceiveVideoReward();
