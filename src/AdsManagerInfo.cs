@@ -83,16 +83,16 @@ public class AdsManagerInfo : MonoBehaviour
                 Const.adShow = true;
                 if (jsonData.ContainsKey("data"))
                 {
-                    JsonData jsonData1 = JsonMapper.ToObject(jsonData["data"].ToJson());
+                    JsonData switches = JsonMapper.ToObject(jsonData["data"].ToJson());
 
-                    if (jsonData1.ContainsKey("1002"))
+                    if (switches.ContainsKey("1002"))
                     {
-                        Const.permanent_banner = (Convert.ToInt32((string)jsonData1["1002"]["status"]) == 1) ? true : false;
+                        Const.permanent_banner = Convert.ToInt32((string)switches["1002"]["status"]) == 1;
                     }
 
-                    if (jsonData1.ContainsKey("1011"))
+                    if (switches.ContainsKey("1011"))
                     {
-                        if (Convert.ToInt32((string)jsonData1["1011"]["status"]) == 1)
+                        if (Convert.ToInt32((string)switches["1011"]["status"]) == 1)
                         {
                             Const.forceToExit = true;
                         }
@@ -103,9 +103,9 @@ public class AdsManagerInfo : MonoBehaviour
 
                     }
 
-                    if (jsonData1.ContainsKey("1014"))
+                    if (switches.ContainsKey("1014"))
                     {
-                        if (Convert.ToInt32((string)jsonData1["1014"]["status"]) == 1)
+                        if (Convert.ToInt32((string)switches["1014"]["status"]) == 1)
                         {
                             Const.autoVedio = true;
                         }
