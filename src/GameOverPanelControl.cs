@@ -253,8 +253,8 @@ public class GameOverPanelControl : MonoBehaviour
         else if (currentGamesPlayed % 10 == 0 || DeviceSupport.Instance.showRateOnNextSession)
         {
             int rateCounter = PlayerPrefs.GetInt("AndroidReviewAppearNum");
-            bool rateStatus = PlayerPrefs.GetInt("AndroidReviewGiven") == 1 ? true : false;
-            bool internetStatus = Application.internetReachability != NetworkReachability.NotReachable ? true : false;
+            bool rateStatus = PlayerPrefs.GetInt("AndroidReviewGiven") == 1;
+            bool internetStatus = Application.internetReachability != NetworkReachability.NotReachable;
 
             if ((!rateStatus && rateCounter < 3) && internetStatus)
             {
