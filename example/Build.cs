@@ -27,12 +27,7 @@ public static class Build
     }
 
     public static Sprite Blank(string name) => new Sprite(name);
-    public static Sprite[] Blanks(string name, int count)
-    {
-        var sprites = new Sprite[count];
-        for (int i = 0; i < count; i++) sprites[i] = Blank(name + i);
-        return sprites;
-    }
+    public static Sprite[] Blanks(string name, int count) => Fill(count, i => Blank(name + i));
 
     public static T[] Fill<T>(int count, System.Func<int, T> make)
     {
