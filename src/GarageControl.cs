@@ -95,7 +95,6 @@ public class GarageControl : MonoBehaviour
 
     public void GiveDollar(int amount)
     {
-        CashText.text = PlayerPrefs.GetInt("Cash").ToString();
         AudioManager.Instance.playSFX("MoneyCollect", 0.5f);
     }
 }
