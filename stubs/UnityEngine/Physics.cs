@@ -85,12 +85,11 @@ namespace UnityEngine
         static HashSet<(BoxCollider2D, BoxCollider2D)> touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
         internal static void Clear() => touching.Clear();
 
-        static List<BoxCollider2D> Colliders() =>
-            Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<BoxCollider2D>()).Where(c => c.enabled).ToList();
+        static List<BoxCollider2D> Colliders() => Engine.ActiveComponents<BoxCollider2D>().Where(c => c.enabled).ToList();
 
         internal static void Step(float dt)
         {
-            foreach (var rb in Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList())
+            foreach (var rb in Engine.ActiveComponents<Rigidbody2D>().ToList())
                 if (!rb.destroyed) rb.Step(dt);
             var colliders = Colliders();
             var bounds = colliders.Select(c => c.Bounds()).ToList();
