@@ -117,12 +117,12 @@ namespace DG.Tweening
 
         public static Sequence Sequence() => new Sequence();
 
-        static IEnumerable<Tween> Matching(object idOrTarget) =>
+        static List<Tween> Matching(object idOrTarget) =>
             active.Where(t => !t.killed && (Equals(t.id, idOrTarget) || ReferenceEquals(t.target, idOrTarget))).ToList();
 
         public static int Kill(object idOrTarget, bool complete = false)
         {
-            var found = Matching(idOrTarget).ToList();
+            var found = Matching(idOrTarget);
             foreach (var t in found)
                 if (complete) t.Complete();
                 else t.killed = true;
